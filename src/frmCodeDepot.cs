@@ -118,7 +118,7 @@ namespace CodeDepotAddin
 			}
 			set 
 			{
-				WriteReg("SqlDatabase", value);
+				WriteReg("SqlDataBase", value);
 			}
 		}
 		private EnvDTE._DTE ApplicationObject = null;
