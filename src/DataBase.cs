@@ -97,7 +97,7 @@ namespace CodeDepotAddin
 						// the number of bytes read.
 						if(retval != 0 )
 						{
-							MyStream .Write (MyData, 0, (int)(retval-1));
+							MyStream .Write (MyData, 0, (int)retval);
 							MyStream .Flush();
 						}
  
@@ -489,7 +489,7 @@ namespace CodeDepotAddin
 						// read next chunk from the database
 						retval = MyReader.GetBytes(0, lStartPos, MyData, 0, ChunkSize);
 					}
-					MyBinaryWriter.Write(MyData,0,(int)retval-1); 
+					MyBinaryWriter.Write(MyData,0,(int)retval); 
 					MyBinaryWriter.Flush();
 					 
 					MyBinaryWriter.Close();
@@ -548,7 +548,7 @@ namespace CodeDepotAddin
 						// read next chunk from the database
 						retval = MyReader.GetBytes(0, lStartPos, MyData, 0, ChunkSize);
 					}
-					MyStream .Write (MyData, 0, (int)retval-1);
+					MyStream .Write (MyData, 0, (int)retval);
 					MyStream .Flush();
  
 					// Seeks the beginning of the stream and copies it to the array.

@@ -594,6 +594,11 @@ namespace CodeDepotAddin
 						// becomes "\tab x", so each click strips one more level of indentation.
 						tmp+=s.Remove(i,4);
 					} 
+					else if ((i=s.IndexOf('\t')) != -1) 
+					{
+						// Mono's RichTextBox writes a tab as the tab character, not as "\tab".
+						tmp+=s.Remove(i,1);
+					} 
 					else 
 					{
 						tmp+=s;				

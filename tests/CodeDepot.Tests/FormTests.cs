@@ -1,21 +1,157 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
 using CodeDepotAddin;
 using Xunit;
 
 namespace CodeDepot.Tests
 {
-	[Collection("Form")]
 	public class FormTests
 	{
 		[Fact]
 		public void WindowOpensWithBothTabs()
 		{
-			frmCodeDepot Form = Helpers.Open();
+			frmCodeDepot Form = Helpers.Open(true);
 			TabControl Tabs = Helpers.Get<TabControl>(Form, "tcMain");
 			Assert.Equal(new[] { "CodeDepot Manager", "CodeDepot Settings" }, new[] { Tabs.TabPages[0].Text, Tabs.TabPages[1].Text });
 			Tabs.SelectedIndex = 1;
 			Assert.True(Helpers.Get<RadioButton>(Form, "rbLocal").Checked);
 			Form.Close();
+		}
+
+		[Fact]
+		public void FirstRunWritesAnEmptyStore()
+		{
+			frmCodeDepot Form = Helpers.Open(true);
+			Assert.True(File.Exists(Helpers.StorePath));
+			Assert.Empty(Helpers.Get<ListView>(Form, "lvNickNames").Items);
+			Assert.False(Helpers.Get<Button>(Form, "btDelete").Enabled);
+			Assert.False(Helpers.Get<Button>(Form, "btEdit").Enabled);
+			Form.Close();
+		}
+
+		[Fact]
+		public void NewEditSaveAndSelectSurviveARestart()
+		{
+			frmCodeDepot Form = Helpers.Open(true);
+			Helpers.New(Form, "Beta");
+			Helpers.Get<RichTextBox>(Form, "rtDescription").Text = "second";
+			Helpers.Get<RichTextBox>(Form, "rtCodeView").Text = "int b;";
+			Helpers.Get<Button>(Form, "btSave").PerformClick();
+			Helpers.New(Form, "O'Alpha");
+			Helpers.Get<RichTextBox>(Form, "rtCodeView").Text = "int a;";
+			Helpers.Get<Button>(Form, "btSave").PerformClick();
+			string Refused = null;
+			Helpers.New(Form, "BETA", Dialog => { Refused = Helpers.Get<string>(Dialog, "msgbox_text"); Dialog.DialogResult = DialogResult.OK; });
+			Assert.Contains("This name is already being used", Refused);
+			Helpers.Answer(Helpers.Press(DialogResult.No));
+			Form.Close();
+
+			Form = Helpers.Open();
+			ListView List = Helpers.Get<ListView>(Form, "lvNickNames");
+			Assert.Equal(new[] { "Beta", "O'Alpha" }, new[] { List.Items[0].Text, List.Items[1].Text });
+			Assert.Equal("second", Helpers.Get<RichTextBox>(Form, "rtDescription").Text);
+			Assert.Equal("int b;", Helpers.Get<RichTextBox>(Form, "rtCodeView").Text.Trim());
+			List.Items[1].Selected = true;
+			Assert.Equal("int a;", Helpers.Get<RichTextBox>(Form, "rtCodeView").Text.Trim());
+			Assert.Equal(System.Drawing.Color.Red, List.Items[1].ForeColor);
+			Assert.Equal(List.ForeColor, List.Items[0].ForeColor);
+			Form.Close();
+		}
+
+		[Fact]
+		public void DeleteAfterConfirmationEmptiesTheList()
+		{
+			frmCodeDepot Form = Helpers.Open(true);
+			Helpers.New(Form, "Gone");
+			Helpers.Get<Button>(Form, "btSave").PerformClick();
+			Helpers.Answer(Helpers.Press(DialogResult.No));
+			Helpers.Get<Button>(Form, "btDelete").PerformClick();
+			Assert.Single(Helpers.Get<ListView>(Form, "lvNickNames").Items);
+			Helpers.Answer(Helpers.Press(DialogResult.Yes));
+			Helpers.Get<Button>(Form, "btDelete").PerformClick();
+			Assert.Empty(Helpers.Get<ListView>(Form, "lvNickNames").Items);
+			Assert.False(Helpers.Get<Button>(Form, "btDelete").Enabled || Helpers.Get<Button>(Form, "btEdit").Enabled || Helpers.Get<Button>(Form, "btSave").Enabled);
+			Helpers.Answer(Helpers.Press(DialogResult.No));
+			Form.Close();
+			Form = Helpers.Open();
+			Assert.Empty(Helpers.Get<ListView>(Form, "lvNickNames").Items);
+			Form.Close();
+		}
+
+		[Fact]
+		public void CopyCutPasteAndCancelEdit()
+		{
+			frmCodeDepot Form = Helpers.Open(true);
+			Helpers.New(Form, "Clip");
+			RichTextBox Code = Helpers.Get<RichTextBox>(Form, "rtCodeView");
+			Code.Text = "one two";
+			Helpers.Get<Button>(Form, "btCopyToClipboard").PerformClick();
+			Assert.Equal("one two", Clipboard.GetText());
+			Clipboard.Clear();
+			Helpers.Get<MenuItem>(Form, "miCopyToPaste").PerformClick();
+			Assert.Equal("one two", Clipboard.GetText());
+			Code.Select(0, 3);
+			Helpers.Get<MenuItem>(Form, "miCodeViewCopy").PerformClick();
+			Assert.Contains("one", Clipboard.GetText());
+			Clipboard.Clear();
+			Code.SelectAll();
+			Helpers.Get<MenuItem>(Form, "miCodeViewCut").PerformClick();
+			Assert.Contains("two", Clipboard.GetText());
+			Assert.Equal("", Code.Text.Trim());
+			Clipboard.SetText("three");
+			Code.Select(Code.TextLength, 0);
+			Helpers.Get<MenuItem>(Form, "miCodeViewPaste").PerformClick();
+			Assert.Contains("three", Code.Text);
+			Helpers.Get<MenuItem>(Form, "miCancelEdit").PerformClick();
+			Assert.True(Code.ReadOnly && Helpers.Get<Button>(Form, "btEdit").Enabled);
+			Helpers.Answer(Helpers.Press(DialogResult.No));
+			Form.Close();
+		}
+
+		[Fact]
+		public void RemoveMultipleTabsStripsOneLevel()
+		{
+			frmCodeDepot Form = Helpers.Open(true);
+			Helpers.New(Form, "Tabs");
+			RichTextBox Code = Helpers.Get<RichTextBox>(Form, "rtCodeView");
+			Code.Rtf = @"{\rtf1\ansi \tab\tab x;\par}";
+			Helpers.Get<Button>(Form, "btCodeViewAutoCorrect").PerformClick();
+			Assert.Equal("\tx;", Code.Text.TrimEnd());
+			Helpers.Answer(Helpers.Press(DialogResult.No));
+			Form.Close();
+		}
+
+		[Fact]
+		public void SettingsBrowsePicksAnotherStore()
+		{
+			string Other = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dat");
+			frmCodeDepot Form = Helpers.Open(true);
+			File.Copy(Helpers.StorePath, Other);
+			Helpers.Get<TabControl>(Form, "tcMain").SelectedIndex = 1;
+			Helpers.Answer(Helpers.Pick(Helpers.Get<OpenFileDialog>(Form, "OFDialog"), Other));
+			Helpers.Get<Button>(Form, "btLocalBrowse").PerformClick();
+			Assert.Equal(Other, Helpers.Get<TextBox>(Form, "tbLocalPath").Text);
+			Helpers.Get<TabControl>(Form, "tcMain").SelectedIndex = 0;
+			Helpers.New(Form, "Elsewhere");
+			Assert.Contains("Elsewhere", File.ReadAllText(Other));
+			Helpers.Answer(Helpers.Press(DialogResult.No));
+			Form.Close();
+		}
+
+		[Fact]
+		public void ErrorsAreAppendedToTheChosenFile()
+		{
+			string Log = Path.GetTempFileName();
+			File.WriteAllText(Log, "earlier\n");
+			frmCodeDepot Form = Helpers.Open(true);
+			Helpers.Get<System.Collections.ArrayList>(Form, "Errors").Add("Something failed");
+			Helpers.Answer(Helpers.Press(DialogResult.Yes), Helpers.Pick(Helpers.Get<SaveFileDialog>(Form, "SaveFileDlg"), Log));
+			Form.Close();
+			string[] Lines = File.ReadAllLines(Log);
+			Assert.Equal("earlier", Lines[0]);
+			DateTime.Parse(Lines[1]);
+			Assert.Equal("Something failed", Lines[2]);
 		}
 	}
 }

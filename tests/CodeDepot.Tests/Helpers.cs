@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using CodeDepotAddin;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CodeDepot.Tests
 {
 	/// <summary>
@@ -23,7 +25,7 @@ namespace CodeDepot.Tests
 		public static frmCodeDepot Open(bool Fresh = false)
 		{
 			if (Fresh)
-				File.Delete(Path.Combine(Application.StartupPath, "CodeDepot.dat"));
+				File.Delete(StorePath);
 			frmCodeDepot Form = new frmCodeDepot(null);
 			Form.Show();
 			Application.DoEvents();
@@ -69,9 +71,43 @@ namespace CodeDepot.Tests
 			};
 		}
 
+		public static string StorePath
+		{
+			get { return Path.Combine(Application.StartupPath, "CodeDepot.dat"); }
+		}
+
+		/// <summary>
+		/// New through the form's button and its name dialog.
+		/// </summary>
+		public static void New(frmCodeDepot Form, string Name, params Action<Form>[] Then)
+		{
+			Action<Form>[] Answers = new Action<Form>[Then.Length + 1];
+			Answers[0] = Type(Name);
+			Then.CopyTo(Answers, 1);
+			Answer(Answers);
+			Get<Button>(Form, "btNew").PerformClick();
+		}
+
+		/// <summary>
+		/// Types the file's name into a file dialog and presses its Open or Save button.
+		/// </summary>
+		public static Action<Form> Pick(FileDialog Files, string Name)
+		{
+			return Dialog =>
+			{
+				Get<ComboBox>(Files, "fileNameComboBox").Text = Name;
+				Get<Button>(Files, "openSaveButton").PerformClick();
+			};
+		}
+
 		public static T Get<T>(object Owner, string Name)
 		{
-			return (T)Owner.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Owner);
+			for (Type Class = Owner.GetType(); ; Class = Class.BaseType)
+			{
+				FieldInfo Field = Class.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (Field != null)
+					return (T)Field.GetValue(Owner);
+			}
 		}
 	}
 }
