@@ -596,6 +596,7 @@ namespace CodeDepotAddin
 			ConnString += "password="+Password+";";
 			ConnString += "persist security info=False;";
 			ConnString += "user id="+Username+";";
+			dbConn.ConnectionString = ConnString;
 		}
 
 		#region Update/Insert String functions

@@ -426,7 +426,7 @@ namespace CodeDepotAddin
 					byte[] SDataBytes = Encoding.ASCII.GetBytes(SnipToUpdate.SnipetData);
 					// The code column is updated separately from the description because it is
 					// binary data written through UpdateBLOB.
-					DB.UpdateBLOB("Snipets", "NickName", SnipToUpdate.NickName.Replace("'","''"), true, "Code", SDataBytes);
+					DB.UpdateBLOB("Snipets", "NickName", SnipToUpdate.NickName, true, "Code", SDataBytes);
 				}
 				catch(Exception ex) 
 				{
@@ -649,7 +649,7 @@ namespace CodeDepotAddin
 						try 
 						{
 							byte[] SDataBytes = Encoding.ASCII.GetBytes(rtCodeView.Rtf);
-							DB.UpdateBLOB("Snipets", "NickName", UT.UserData.Replace("'","''"), true, "Code", SDataBytes);
+							DB.UpdateBLOB("Snipets", "NickName", UT.UserData, true, "Code", SDataBytes);
 						}
 						catch(Exception ex) 
 						{
@@ -1246,9 +1246,8 @@ namespace CodeDepotAddin
 			{
 
 				Cursor.Current = Cursors.WaitCursor; 
-				// Uses the server picked from the list. Text typed into cbSQL without a selection
-				// leaves SelectedItem null, and the attempt ends in the failure message.
-				DB = new DataBase(cbSQL.SelectedItem.ToString(), tbSQLDatabase.Text, tbSQLUN.Text, tbSQLPW.Text);
+				// Uses the server picked from the list or typed into it.
+				DB = new DataBase(cbSQL.Text, tbSQLDatabase.Text, tbSQLUN.Text, tbSQLPW.Text);
 				DB.Open();
 				MessageBox.Show(this,"SQL Connection Successful", "Success",MessageBoxButtons.OK,MessageBoxIcon.Information);
 				btConnect.Enabled = false;
@@ -1275,7 +1274,7 @@ namespace CodeDepotAddin
 			try 
 			{
 				Cursor.Current = Cursors.WaitCursor; 
-				DB = new DataBase(cbSQL.SelectedItem.ToString(), tbSQLDatabase.Text, tbSQLUN.Text, tbSQLPW.Text);
+				DB = new DataBase(cbSQL.Text, tbSQLDatabase.Text, tbSQLUN.Text, tbSQLPW.Text);
 				DB.Open();
 
 				//Check for Table, Create if Missing
@@ -1298,7 +1297,7 @@ namespace CodeDepotAddin
 				// succeeded, so a failed attempt leaves the previous storage choice in place.
 				UseSQL = true;
 
-				SQLIP = cbSQL.SelectedItem.ToString();
+				SQLIP = cbSQL.Text;
 				SQLDatabase = tbSQLDatabase.Text;
 				SQLUN = tbSQLUN.Text;
 				SQLPW = tbSQLPW.Text;

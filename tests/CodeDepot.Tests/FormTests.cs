@@ -16,7 +16,7 @@ namespace CodeDepot.Tests
 			Assert.Equal(new[] { "CodeDepot Manager", "CodeDepot Settings" }, new[] { Tabs.TabPages[0].Text, Tabs.TabPages[1].Text });
 			Tabs.SelectedIndex = 1;
 			Assert.True(Helpers.Get<RadioButton>(Form, "rbLocal").Checked);
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]
@@ -27,7 +27,7 @@ namespace CodeDepot.Tests
 			Assert.Empty(Helpers.Get<ListView>(Form, "lvNickNames").Items);
 			Assert.False(Helpers.Get<Button>(Form, "btDelete").Enabled);
 			Assert.False(Helpers.Get<Button>(Form, "btEdit").Enabled);
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]
@@ -44,8 +44,7 @@ namespace CodeDepot.Tests
 			string Refused = null;
 			Helpers.New(Form, "BETA", Dialog => { Refused = Helpers.Get<string>(Dialog, "msgbox_text"); Dialog.DialogResult = DialogResult.OK; });
 			Assert.Contains("This name is already being used", Refused);
-			Helpers.Answer(Helpers.Press(DialogResult.No));
-			Form.Close();
+			Helpers.Close(Form);
 
 			Form = Helpers.Open();
 			ListView List = Helpers.Get<ListView>(Form, "lvNickNames");
@@ -56,7 +55,7 @@ namespace CodeDepot.Tests
 			Assert.Equal("int a;", Helpers.Get<RichTextBox>(Form, "rtCodeView").Text.Trim());
 			Assert.Equal(System.Drawing.Color.Red, List.Items[1].ForeColor);
 			Assert.Equal(List.ForeColor, List.Items[0].ForeColor);
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]
@@ -72,11 +71,10 @@ namespace CodeDepot.Tests
 			Helpers.Get<Button>(Form, "btDelete").PerformClick();
 			Assert.Empty(Helpers.Get<ListView>(Form, "lvNickNames").Items);
 			Assert.False(Helpers.Get<Button>(Form, "btDelete").Enabled || Helpers.Get<Button>(Form, "btEdit").Enabled || Helpers.Get<Button>(Form, "btSave").Enabled);
-			Helpers.Answer(Helpers.Press(DialogResult.No));
-			Form.Close();
+			Helpers.Close(Form);
 			Form = Helpers.Open();
 			Assert.Empty(Helpers.Get<ListView>(Form, "lvNickNames").Items);
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]
@@ -105,8 +103,7 @@ namespace CodeDepot.Tests
 			Assert.Contains("three", Code.Text);
 			Helpers.Get<MenuItem>(Form, "miCancelEdit").PerformClick();
 			Assert.True(Code.ReadOnly && Helpers.Get<Button>(Form, "btEdit").Enabled);
-			Helpers.Answer(Helpers.Press(DialogResult.No));
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]
@@ -118,8 +115,7 @@ namespace CodeDepot.Tests
 			Code.Rtf = @"{\rtf1\ansi \tab\tab x;\par}";
 			Helpers.Get<Button>(Form, "btCodeViewAutoCorrect").PerformClick();
 			Assert.Equal("\tx;", Code.Text.TrimEnd());
-			Helpers.Answer(Helpers.Press(DialogResult.No));
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]
@@ -135,8 +131,7 @@ namespace CodeDepot.Tests
 			Helpers.Get<TabControl>(Form, "tcMain").SelectedIndex = 0;
 			Helpers.New(Form, "Elsewhere");
 			Assert.Contains("Elsewhere", File.ReadAllText(Other));
-			Helpers.Answer(Helpers.Press(DialogResult.No));
-			Form.Close();
+			Helpers.Close(Form);
 		}
 
 		[Fact]

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using CodeDepotAddin;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -14,18 +16,16 @@ namespace CodeDepot.Tests
 	/// </summary>
 	public static class Helpers
 	{
-		static Helpers()
-		{
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "CodeDepotTests" + Guid.NewGuid().ToString("N")));
-		}
-
 		/// <summary>
 		/// The form as Main makes it; Fresh starts from the empty store the first run writes.
 		/// </summary>
 		public static frmCodeDepot Open(bool Fresh = false)
 		{
 			if (Fresh)
+			{
 				File.Delete(StorePath);
+				Registry.CurrentUser.DeleteSubKeyTree("Software\\CodeDepot", false);
+			}
 			frmCodeDepot Form = new frmCodeDepot(null);
 			Form.Show();
 			Application.DoEvents();
@@ -35,7 +35,7 @@ namespace CodeDepot.Tests
 		/// <summary>
 		/// Answers the next modal dialogs, in order, as a user would.
 		/// </summary>
-		public static void Answer(params Action<Form>[] Answers)
+		public static Timer Answer(params Action<Form>[] Answers)
 		{
 			Queue<Action<Form>> Pending = new Queue<Action<Form>>(Answers);
 			Timer Tick = new Timer();
@@ -55,6 +55,17 @@ namespace CodeDepot.Tests
 				}
 			};
 			Tick.Start();
+			return Tick;
+		}
+
+		/// <summary>
+		/// Closes the form, declining to save the errors of the run if it offers to.
+		/// </summary>
+		public static void Close(Form Form)
+		{
+			Timer Tick = Answer(Press(DialogResult.No));
+			Form.Close();
+			Tick.Dispose();
 		}
 
 		public static Action<Form> Press(DialogResult Result)
@@ -109,5 +120,32 @@ namespace CodeDepot.Tests
 					return (T)Field.GetValue(Owner);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The SQL Server stand-in (login sa, password secret) on 127.0.0.1, for the tests of the
+	/// "Sql" collection.
+	/// </summary>
+	public class SqlServerFixture : IDisposable
+	{
+		Process SqlServer;
+
+		public SqlServerFixture()
+		{
+			string Folder = Path.Combine(Path.GetTempPath(), "CodeDepotSql" + Guid.NewGuid().ToString("N"));
+			SqlServer = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(SqlServerStandIn.Program).Assembly.Location + "\" 127.0.0.1 sa secret " + Folder) { UseShellExecute = false, RedirectStandardOutput = true });
+			if (SqlServer.StandardOutput.ReadLine() == null)
+				throw new InvalidOperationException("The SQL Server stand-in did not start: is 127.0.0.1:1433 or 1434 taken?");
+		}
+
+		public void Dispose()
+		{
+			SqlServer.Kill();
+		}
+	}
+
+	[Xunit.CollectionDefinition("Sql")]
+	public class SqlCollection : Xunit.ICollectionFixture<SqlServerFixture>
+	{
 	}
 }
