@@ -1234,7 +1234,10 @@ namespace CodeDepotAddin
 			if (cbSQL.Items.Count == 0) 
 			{
 				Cursor.Current = Cursors.WaitCursor;
-				cbSQL.Items.AddRange(DataBase.GetSQLServers());
+				// GetSQLServers gives null when no server answers; the list then stays empty.
+				string[] Servers = DataBase.GetSQLServers();
+				if (Servers != null)
+					cbSQL.Items.AddRange(Servers);
 				Cursor.Current = Cursors.Default;
 			}
 		}

@@ -27,7 +27,8 @@ namespace SqlServerStandIn
 			Directory.CreateDirectory(Folder);
 			TcpListener Listener = new TcpListener(IPAddress.Parse(Address), Port);
 			Listener.Start();
-			new Thread(Browser) { IsBackground = true }.Start();
+			UdpClient Udp = new UdpClient(new IPEndPoint(IPAddress.Parse(Address), 1434));
+			new Thread(() => Browser(Udp)) { IsBackground = true }.Start();
 			Console.WriteLine("SQL Server stand-in on " + Address + ":" + Port + ", databases in " + Folder);
 			while (true)
 			{
@@ -40,9 +41,8 @@ namespace SqlServerStandIn
 		/// SQL Server Browser: every request (broadcast, unicast or for an instance) is answered
 		/// with the one default instance and its TCP port.
 		/// </summary>
-		static void Browser()
+		static void Browser(UdpClient Udp)
 		{
-			UdpClient Udp = new UdpClient(new IPEndPoint(IPAddress.Parse(Address), 1434));
 			while (true)
 			{
 				IPEndPoint From = null;

@@ -82,6 +82,14 @@ namespace CodeDepot.Tests
 			};
 		}
 
+		/// <summary>
+		/// Points unixODBC at the odbcinst.ini that registers the "SQL SERVER" stand-in driver.
+		/// </summary>
+		public static void UseOdbcStandIn()
+		{
+			Environment.SetEnvironmentVariable("ODBCSYSINI", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Helpers).Assembly.CodeBase).LocalPath), "../../../../../stubs/odbc")));
+		}
+
 		public static string StorePath
 		{
 			get { return Path.Combine(Application.StartupPath, "CodeDepot.dat"); }
