@@ -19,14 +19,14 @@ namespace CodeDepot.Tests
 		/// <summary>
 		/// The form as Main makes it; Fresh starts from the empty store the first run writes.
 		/// </summary>
-		public static frmCodeDepot Open(bool Fresh = false)
+		public static frmCodeDepot Open(bool Fresh = false, EnvDTE._DTE Host = null)
 		{
 			if (Fresh)
 			{
 				File.Delete(StorePath);
 				Registry.CurrentUser.DeleteSubKeyTree("Software\\CodeDepot", false);
 			}
-			frmCodeDepot Form = new frmCodeDepot(null);
+			frmCodeDepot Form = new frmCodeDepot(Host);
 			Form.Show();
 			Application.DoEvents();
 			return Form;
