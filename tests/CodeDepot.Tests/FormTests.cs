@@ -55,6 +55,10 @@ namespace CodeDepot.Tests
 			Assert.Equal("int a;", Helpers.Get<RichTextBox>(Form, "rtCodeView").Text.Trim());
 			Assert.Equal(System.Drawing.Color.Red, List.Items[1].ForeColor);
 			Assert.Equal(List.ForeColor, List.Items[0].ForeColor);
+			Helpers.Get<Button>(Form, "btEdit").PerformClick();
+			Helpers.Get<RichTextBox>(Form, "rtDescription").Text = "edited";
+			Helpers.Get<Button>(Form, "btSave").PerformClick();
+			Assert.Equal("edited", DataBase.MDBQuery(Helpers.StorePath, "SELECT Description FROM Snipets WHERE NickName = 'O''Alpha'", "T").Rows[0][0]);
 			Helpers.Close(Form);
 		}
 
