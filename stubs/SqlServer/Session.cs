@@ -241,7 +241,7 @@ namespace SqlServerStandIn
 			else
 			{
 				int Max = BitConverter.ToUInt16(M, At);
-				At += Type == 0xE7 || Type == 0xA7 ? 7 : 2;
+				At += Type == 0xA5 || Type == 0xAD ? 2 : 7;
 				if (Max != 0xFFFF)
 				{
 					int Length = BitConverter.ToUInt16(M, At);
