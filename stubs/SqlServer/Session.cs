@@ -290,8 +290,7 @@ namespace SqlServerStandIn
 			Short(14 + Text.Length * 2);
 			Int(Number);
 			Bytes(1, Class);
-			Short(Text.Length);
-			Out.Write(Encoding.Unicode.GetBytes(Text), 0, Text.Length * 2);
+			ShortText(Text);
 			Bytes(0, 0);
 			Int(1);
 		}
@@ -323,6 +322,12 @@ namespace SqlServerStandIn
 		void ByteText(string Text)
 		{
 			Bytes(Text.Length);
+			Out.Write(Encoding.Unicode.GetBytes(Text), 0, Text.Length * 2);
+		}
+
+		void ShortText(string Text)
+		{
+			Short(Text.Length);
 			Out.Write(Encoding.Unicode.GetBytes(Text), 0, Text.Length * 2);
 		}
 	}

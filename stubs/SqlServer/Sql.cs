@@ -184,8 +184,7 @@ namespace SqlServerStandIn
 				Bytes(0xA4);
 				Short(3 + Table.Length * 2);
 				Bytes(1);
-				Short(Table.Length);
-				Out.Write(Encoding.Unicode.GetBytes(Table), 0, Table.Length * 2);
+				ShortText(Table);
 				Bytes(0xA5);
 				Short(3 * Count);
 				for (int i = 0; i < Count; i++)
