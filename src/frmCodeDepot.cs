@@ -870,9 +870,8 @@ namespace CodeDepotAddin
 				if (rtCodeView.Rtf.Length != 0)
 				{
 					Clipboard.SetDataObject((Object)this.rtCodeView.SelectedRtf);
-					// The cut removes every occurrence of the selected RTF, not just the selected
-					// position.
-					rtCodeView.Rtf = rtCodeView.Rtf.Replace(rtCodeView.SelectedRtf,"");
+					// The cut removes the selected text from the code view.
+					rtCodeView.SelectedText = "";
 				}
 			} 
 			catch (Exception ex) 

@@ -97,10 +97,10 @@ namespace CodeDepot.Tests
 			Helpers.Get<MenuItem>(Form, "miCodeViewCopy").PerformClick();
 			Assert.Contains("one", Clipboard.GetText());
 			Clipboard.Clear();
-			Code.SelectAll();
+			Code.Select(4, 3);
 			Helpers.Get<MenuItem>(Form, "miCodeViewCut").PerformClick();
 			Assert.Contains("two", Clipboard.GetText());
-			Assert.Equal("", Code.Text.Trim());
+			Assert.Equal("one ", Code.Text.TrimEnd('\n'));
 			Clipboard.SetText("three");
 			Code.Select(Code.TextLength, 0);
 			Helpers.Get<MenuItem>(Form, "miCodeViewPaste").PerformClick();
