@@ -16,6 +16,9 @@ namespace SqlServerStandIn
 		byte PacketId;
 		string LoginDatabase;
 
+		// The collation SQL_Latin1_General_CP1_CI_AS, of the server and of every character column.
+		static readonly int[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+
 		public Session(NetworkStream Net)
 		{
 			this.Net = Net;
@@ -152,8 +155,10 @@ namespace SqlServerStandIn
 			if (LoginDatabase == "")
 				LoginDatabase = "master";
 			Use(LoginDatabase);
-			// Collation SQL_Latin1_General_CP1_CI_AS, and the packet size.
-			Bytes(0xE3, 8, 0, 7, 5, 0x09, 0x04, 0xD0, 0x00, 0x34, 0);
+			// The collation, and the packet size.
+			Bytes(0xE3, 8, 0, 7, 5);
+			Bytes(Collation);
+			Bytes(0);
 			EnvChange(4, PacketSize.ToString(), PacketSize.ToString());
 			string Name = "Microsoft SQL Server";
 			Bytes(0xAD);

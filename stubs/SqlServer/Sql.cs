@@ -175,7 +175,7 @@ namespace SqlServerStandIn
 				{
 					Bytes(0xE7);
 					Short(Kinds[i] == 'n' ? int.Parse(Declared.Groups[1].Value) * 2 : 0xFFFF);
-					Bytes(0x09, 0x04, 0xD0, 0x00, 0x34);
+					Bytes(Collation);
 				}
 				ByteText(Reader.GetName(i));
 			}
