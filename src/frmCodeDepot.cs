@@ -847,7 +847,7 @@ namespace CodeDepotAddin
 				miCodeViewCopy.Enabled = false;
 
 				// Paste is offered only when plain text is on the clipboard.
-				if(idata.GetDataPresent(DataFormats.StringFormat)) 
+				if(idata != null && idata.GetDataPresent(DataFormats.StringFormat)) 
 				{
 					miCodeViewPaste.Enabled = true;
 				}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using CodeDepotAddin;
 using Xunit;
@@ -98,10 +99,16 @@ namespace CodeDepot.Tests
 			Assert.Contains("one", Clipboard.GetText());
 			Clipboard.Clear();
 			Code.Select(4, 3);
+			ContextMenu Menu = Helpers.Get<ContextMenu>(Form, "cmCodeView");
+			Action Popup = () => typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Menu, new object[] { EventArgs.Empty });
+			Popup();
+			Assert.Equal(new[] { true, true, false }, new[] { Helpers.Get<MenuItem>(Form, "miCodeViewCut").Enabled, Helpers.Get<MenuItem>(Form, "miCodeViewCopy").Enabled, Helpers.Get<MenuItem>(Form, "miCodeViewPaste").Enabled });
 			Helpers.Get<MenuItem>(Form, "miCodeViewCut").PerformClick();
 			Assert.Contains("two", Clipboard.GetText());
 			Assert.Equal("one ", Code.Text.TrimEnd('\n'));
 			Clipboard.SetText("three");
+			Popup();
+			Assert.True(Helpers.Get<MenuItem>(Form, "miCodeViewPaste").Enabled);
 			Code.Select(Code.TextLength, 0);
 			Helpers.Get<MenuItem>(Form, "miCodeViewPaste").PerformClick();
 			Assert.Contains("three", Code.Text);
