@@ -129,12 +129,13 @@ namespace CodeDepotAddin
 			if (AppObj != null)
 				ApplicationObject = AppObj;
 
-			// In local mode each construction resets the stored path to CodeDepot.dat beside the
-			// executable. The embedded copy is written out only when that file is absent, so an
-			// existing file is never overwritten.
+			// In local mode a first run, with no stored path yet, stores CodeDepot.dat beside the
+			// executable. The embedded copy is written out only when the stored file is absent, so
+			// an existing file is never overwritten.
 			if (!UseSQL) 
 			{
-				MDBPath = Path.Combine(Application.StartupPath,"CodeDepot.dat");
+				if (MDBPath == null)
+					MDBPath = Path.Combine(Application.StartupPath,"CodeDepot.dat");
 				if (!File.Exists(MDBPath))
 					WriteMDBFile(MDBPath);
 			}

@@ -143,6 +143,9 @@ namespace CodeDepot.Tests
 			Helpers.New(Form, "Elsewhere");
 			Assert.Contains("Elsewhere", File.ReadAllText(Other));
 			Helpers.Close(Form);
+			Form = Helpers.Open();
+			Assert.Equal("Elsewhere", Helpers.Get<ListView>(Form, "lvNickNames").Items[0].Text);
+			Helpers.Close(Form);
 		}
 
 		[Fact]
