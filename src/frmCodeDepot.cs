@@ -734,8 +734,9 @@ namespace CodeDepotAddin
 
 		public static string BasicEncrypt(string Text) 
 		{
-			// "BLANK" passes through unchanged, and BasicDecrypt maps it to an empty string.
-			if (Text == "BLANK") return "BLANK";
+			// An empty password is stored as "BLANK", which passes through unchanged, and
+			// BasicDecrypt maps it back to an empty string.
+			if (Text == "BLANK" || Text.Length == 0) return "BLANK";
 			char cypherChar;
 			string CryptString = null;
 			for(int i = 0; i < Text.Length; i++)

@@ -48,6 +48,7 @@ namespace CodeDepot.Tests
 			Assert.True(Helpers.Get<RadioButton>(Form, "rbSQL").Checked);
 			Assert.Equal("127.0.0.1", Helpers.Get<ComboBox>(Form, "cbSQL").Text);
 			Assert.Equal("secret", Helpers.Get<TextBox>(Form, "tbSQLPW").Text);
+			Assert.Equal("", frmCodeDepot.BasicDecrypt(frmCodeDepot.BasicEncrypt("")));
 			ListView List = Helpers.Get<ListView>(Form, "lvNickNames");
 			Assert.Single(List.Items);
 			Assert.Equal("O'Neil", List.Items[0].Text);
