@@ -712,7 +712,10 @@ namespace CodeDepotAddin
 
 				}
 			}
-			catch (Exception) {}
+			catch (Exception ex) 
+			{
+				Errors.Add("NewEntry Error: "+ex.Message);
+			}
 		}
 		private void WriteReg(string Name, object Value) 
 		{

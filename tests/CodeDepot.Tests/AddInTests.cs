@@ -52,6 +52,10 @@ namespace CodeDepot.Tests
 			NewEntry(Form, "third", Helpers.Press(DialogResult.Yes));
 			Assert.Equal("third", Code(Form, "Entry"));
 			Assert.Single(Form.GetCodeSnipets());
+			Clipboard.SetText("plain");
+			Helpers.Answer(Helpers.Type("Plain"));
+			Form.NewEntry();
+			Assert.Contains("NewEntry Error", (string)Helpers.Get<System.Collections.ArrayList>(Form, "Errors")[0]);
 			Helpers.Close(Form);
 		}
 	}
