@@ -874,7 +874,7 @@ namespace CodeDepotAddin
 			{
 				if (rtCodeView.Rtf.Length != 0)
 				{
-					Clipboard.SetDataObject((Object)this.rtCodeView.SelectedRtf);
+					rtCodeView.Copy();
 					// The cut removes the selected text from the code view.
 					rtCodeView.SelectedText = "";
 				}
@@ -891,7 +891,7 @@ namespace CodeDepotAddin
 			{
 				if (rtCodeView.Rtf.Length != 0) 
 				{
-					Clipboard.SetDataObject((Object)this.rtCodeView.SelectedRtf);
+					rtCodeView.Copy();
 
 				}
 			} 

@@ -96,7 +96,7 @@ namespace CodeDepot.Tests
 			Assert.Equal("one two", Clipboard.GetText());
 			Code.Select(0, 3);
 			Helpers.Get<MenuItem>(Form, "miCodeViewCopy").PerformClick();
-			Assert.Contains("one", Clipboard.GetText());
+			Assert.Equal("one", Clipboard.GetText());
 			Clipboard.Clear();
 			Code.Select(4, 3);
 			ContextMenu Menu = Helpers.Get<ContextMenu>(Form, "cmCodeView");
@@ -104,7 +104,7 @@ namespace CodeDepot.Tests
 			Popup();
 			Assert.Equal(new[] { true, true, false }, new[] { Helpers.Get<MenuItem>(Form, "miCodeViewCut").Enabled, Helpers.Get<MenuItem>(Form, "miCodeViewCopy").Enabled, Helpers.Get<MenuItem>(Form, "miCodeViewPaste").Enabled });
 			Helpers.Get<MenuItem>(Form, "miCodeViewCut").PerformClick();
-			Assert.Contains("two", Clipboard.GetText());
+			Assert.Equal("two", Clipboard.GetText());
 			Assert.Equal("one ", Code.Text.TrimEnd('\n'));
 			Clipboard.SetText("three");
 			Popup();
