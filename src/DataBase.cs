@@ -166,9 +166,15 @@ namespace CodeDepotAddin
 				OleDbConnection myConnection = new OleDbConnection(connString);
 				OleDbCommand myCommand = new OleDbCommand(Command,myConnection);
 				myCommand.Connection.Open();
-				myCommand.ExecuteNonQuery();
-				myCommand.Connection.Close();
-				myConnection.Close();
+				try
+				{
+					myCommand.ExecuteNonQuery();
+				}
+				finally
+				{
+					myCommand.Connection.Close();
+					myConnection.Close();
+				}
 			}
 			catch (Exception Err)
 			{
@@ -187,9 +193,15 @@ namespace CodeDepotAddin
 				OleDbConnection myConnection = new OleDbConnection(connString);
 				OleDbCommand myCommand = new OleDbCommand(Command,myConnection);
 				myCommand.Connection.Open();
-				myCommand.ExecuteNonQuery();
-				myCommand.Connection.Close();
-				myConnection.Close();
+				try
+				{
+					myCommand.ExecuteNonQuery();
+				}
+				finally
+				{
+					myCommand.Connection.Close();
+					myConnection.Close();
+				}
 			}
 			catch (Exception Err)
 			{
@@ -474,7 +486,7 @@ namespace CodeDepotAddin
  				while (MyReader.Read())
 				{					
 					// create the new file
-					MyFileStream = new FileStream(FileName, FileMode.OpenOrCreate, FileAccess.Write); 
+					MyFileStream = new FileStream(FileName, FileMode.Create, FileAccess.Write); 
 					MyBinaryWriter = new BinaryWriter(MyFileStream);
 					lStartPos = 0;
 					// read first chunk from database 

@@ -637,6 +637,7 @@ namespace CodeDepotAddin
 					{
 						if (MessageBox.Show(this, "This NickName is currently in use, do you want to replace this entry ?","Overwrite existing entry ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) 
 						{
+							DB.Close();
 							return;
 						}
 					} 
@@ -1050,8 +1051,14 @@ namespace CodeDepotAddin
 					DB.Open();
 					// Only the NickName is inserted. The description and the code are written
 					// later by Save, which relies on this row already existing.
-					DB.ExecuteSQL(String.Format("INSERT INTO Snipets (NickName) VALUES ('{0}')",UT.UserData.Replace("'","''")));
-					DB.Close();
+					try
+					{
+						DB.ExecuteSQL(String.Format("INSERT INTO Snipets (NickName) VALUES ('{0}')",UT.UserData.Replace("'","''")));
+					}
+					finally
+					{
+						DB.Close();
+					}
 				} 
 				else 
 				{
@@ -1101,8 +1108,14 @@ namespace CodeDepotAddin
 				{
 					DataBase DB = new DataBase(SQLIP, SQLDatabase, SQLUN, SQLPW);
 					DB.Open();
-					DB.ExecuteSQL("DELETE FROM Snipets WHERE NickName='"+lvNickNames.SelectedItems[0].Text.Replace("'","''")+"'");
-					DB.Close();
+					try
+					{
+						DB.ExecuteSQL("DELETE FROM Snipets WHERE NickName='"+lvNickNames.SelectedItems[0].Text.Replace("'","''")+"'");
+					}
+					finally
+					{
+						DB.Close();
+					}
 				}
 				else 
 				{
