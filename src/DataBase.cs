@@ -64,7 +64,7 @@ namespace CodeDepotAddin
 				OleDbCommand MyCommand = new OleDbCommand (Query, MyConnection);
 
 				// Gets the BLOB from the first column and stores it in MyData.
-				int ChunkSize = (int)100;
+				int ChunkSize = 100;
 				byte[] MyData = new byte[ChunkSize];
 
 				long lStartPos =0;
@@ -473,7 +473,7 @@ namespace CodeDepotAddin
 			{
 				SqlCommand MyCommand  = new SqlCommand (Query, dbConn);
 				// ChunkSize - arbitrary forces multiple chunks on large files
-				int ChunkSize = (int) 100;  
+				int ChunkSize = 100;  
 				byte[] MyData = new byte[ChunkSize];
 				long lStartPos = 0;
 				long retval;
@@ -539,7 +539,7 @@ namespace CodeDepotAddin
 			{
 				SqlCommand MyCommand = new SqlCommand(Query, this.dbConn);
 				// ChunkSize - arbitrary forces multiple chunks on large files
-				int ChunkSize = (int)100;
+				int ChunkSize = 100;
 				byte[] MyData = new byte[ChunkSize];			
 				long lStartPos=0;
  

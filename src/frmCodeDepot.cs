@@ -773,7 +773,7 @@ namespace CodeDepotAddin
 		{
 			try 
 			{
-				Clipboard.SetDataObject((Object)this.rtCodeView.Text);
+				Clipboard.SetDataObject(this.rtCodeView.Text);
 			} 
 			catch (Exception ex) 
 			{
@@ -958,7 +958,7 @@ namespace CodeDepotAddin
 		{
 			try 
 			{
-				Clipboard.SetDataObject((Object)this.rtCodeView.Text);
+				Clipboard.SetDataObject(this.rtCodeView.Text);
 			} 
 			catch (Exception ex) 
 			{
