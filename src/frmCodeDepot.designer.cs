@@ -25,7 +25,7 @@ namespace CodeDepotAddin
 		private System.Windows.Forms.Button btCodeViewAutoCorrect;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TabPage tpManager;
-		private System.Windows.Forms.TabPage tbSettings;
+		private System.Windows.Forms.TabPage tpSettings;
 		private System.Windows.Forms.ListViewItem SelectedItem;
 		private System.Windows.Forms.Button btCopyToClipboard;
 		private System.Windows.Forms.SaveFileDialog SaveFileDlg;
@@ -85,7 +85,7 @@ namespace CodeDepotAddin
 			this.SaveFileDlg = new System.Windows.Forms.SaveFileDialog();
 			this.tcMain = new ColorTabControl();
 			this.tpManager = new System.Windows.Forms.TabPage();
-			this.tbSettings = new System.Windows.Forms.TabPage();
+			this.tpSettings = new System.Windows.Forms.TabPage();
 			this.rbSQL = new System.Windows.Forms.RadioButton();
 			this.btLocalBrowse = new System.Windows.Forms.Button();
 			this.tbLocalPath = new System.Windows.Forms.TextBox();
@@ -110,7 +110,7 @@ namespace CodeDepotAddin
 			this.gbDescription.SuspendLayout();
 			this.tcMain.SuspendLayout();
 			this.tpManager.SuspendLayout();
-			this.tbSettings.SuspendLayout();
+			this.tpSettings.SuspendLayout();
 			this.gbSQL.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -355,7 +355,7 @@ namespace CodeDepotAddin
 			// tcMain
 			// 
 			this.tcMain.Controls.Add(this.tpManager);
-			this.tcMain.Controls.Add(this.tbSettings);
+			this.tcMain.Controls.Add(this.tpSettings);
 			this.tcMain.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.tcMain.Location = new System.Drawing.Point(0, 0);
 			this.tcMain.Name = "tcMain";
@@ -375,19 +375,19 @@ namespace CodeDepotAddin
 			this.tpManager.TabIndex = 0;
 			this.tpManager.Text = "CodeDepot Manager";
 			// 
-			// tbSettings
+			// tpSettings
 			// 
-			this.tbSettings.BackColor = System.Drawing.Color.Silver;
-			this.tbSettings.Controls.Add(this.rbSQL);
-			this.tbSettings.Controls.Add(this.btLocalBrowse);
-			this.tbSettings.Controls.Add(this.tbLocalPath);
-			this.tbSettings.Controls.Add(this.rbLocal);
-			this.tbSettings.Controls.Add(this.gbSQL);
-			this.tbSettings.Location = new System.Drawing.Point(4, 25);
-			this.tbSettings.Name = "tbSettings";
-			this.tbSettings.Size = new System.Drawing.Size(576, 369);
-			this.tbSettings.TabIndex = 1;
-			this.tbSettings.Text = "CodeDepot Settings";
+			this.tpSettings.BackColor = System.Drawing.Color.Silver;
+			this.tpSettings.Controls.Add(this.rbSQL);
+			this.tpSettings.Controls.Add(this.btLocalBrowse);
+			this.tpSettings.Controls.Add(this.tbLocalPath);
+			this.tpSettings.Controls.Add(this.rbLocal);
+			this.tpSettings.Controls.Add(this.gbSQL);
+			this.tpSettings.Location = new System.Drawing.Point(4, 25);
+			this.tpSettings.Name = "tpSettings";
+			this.tpSettings.Size = new System.Drawing.Size(576, 369);
+			this.tpSettings.TabIndex = 1;
+			this.tpSettings.Text = "CodeDepot Settings";
 			// 
 			// rbSQL
 			// 
@@ -612,7 +612,7 @@ namespace CodeDepotAddin
 			this.gbDescription.ResumeLayout(false);
 			this.tcMain.ResumeLayout(false);
 			this.tpManager.ResumeLayout(false);
-			this.tbSettings.ResumeLayout(false);
+			this.tpSettings.ResumeLayout(false);
 			this.gbSQL.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}
